@@ -305,7 +305,7 @@ namespace CalUI
 
 		public void SaveLevelsFamily()
 		{
-			if( CurrentLevelFamily.Edit == false )
+			if( (CurrentLevelFamily == null) || (CurrentLevelFamily.Edit == false) )
 				return;
 			// The name is assigned before parsing, so it changes in memory even if parsing fails
 			// below.
@@ -388,12 +388,11 @@ namespace CalUI
 				tempLevelsArray.Add(new CIO.CalLevels(){BitDepth = 8, IsVideo = true, PatternMask = tempVideoEight});
 				tempLevelsArray.Add(new CIO.CalLevels(){BitDepth = 10, IsVideo = true, PatternMask = tempVideoTen});
 			}
-			// The levels are replaced even when both variants were dropped; in that case nothing
-			// is written to disk.
-			CurrentLevelFamily.currentLevels = tempLevelsArray.ToArray();
-
+			// When both variants were dropped, the family keeps its levels and nothing is written
+			// to disk.
 			if (includePC || includeVideo)
 			{
+				CurrentLevelFamily.currentLevels = tempLevelsArray.ToArray();
 				ConfigManager.SaveLevelsToDisk();
 				MessageBox.Show("Levels Saved");
 			}
@@ -402,8 +401,9 @@ namespace CalUI
 		public void RemoveCurrentLevel()
 		{
 			ConfigManager.RemoveLevelFamily(CurrentLevelFamily);
-			// Selection moves to the first remaining family.
-			CurrentLevelFamily = ConfigManager.SupportedLevelOptions[0];
+			// Selection moves to the first remaining family; with none left, no family is current.
+			_CurrentLevelFamily = null;
+			CurrentLevelFamily = ConfigManager.SupportedLevelOptions.FirstOrDefault();
 		}
 
 		public virtual void OnPropertyChanged(string propertyName)

@@ -40,7 +40,8 @@ namespace CalUI
                         }
                         catch (AbandonedMutexException)
                         {
-                            // That's OK. Ignore.
+                            // The wait still acquired the mutex that the ended instance abandoned.
+                            acquiredGlobalMutex = true;
                         }
 
                         MainEditor w = new MainEditor();
