@@ -26,19 +26,19 @@ namespace CalUI
 
 		private void GetPercentStrings()
 		{
-			string eightBit_Video = "0";
-			string tenBit_Video = "16";
 			string eightBit_PC = "0";
-			string tenBit_PC = "64";
+			string eightBit_Video = "16";
+			string tenBit_PC = "0";
+			string tenBit_Video = "64";
 			for( int i=1; i<110; i++ )
 			{
 				if( i <= 100 )
 				{
-					eightBit_Video = eightBit_Video + ", " + Cal.CalIO.Utility.GetBitFromPercent((double)i, true, false);
-					eightBit_PC = eightBit_PC + ", " + Cal.CalIO.Utility.GetBitFromPercent((double)i, false, false);
+					eightBit_PC = eightBit_PC + ", " + Cal.CalIO.Utility.GetBitFromPercent(i, true, false);
+					tenBit_PC = tenBit_PC + ", " + Cal.CalIO.Utility.GetBitFromPercent(i, false, false);
 				}
-				tenBit_Video = tenBit_Video + ", " + Cal.CalIO.Utility.GetBitFromPercent((double)i, true, true);
-				tenBit_PC = tenBit_PC + ", " + Cal.CalIO.Utility.GetBitFromPercent((double)i, false, true);
+				eightBit_Video = eightBit_Video + ", " + Cal.CalIO.Utility.GetBitFromPercent(i, true, true);
+				tenBit_Video = tenBit_Video + ", " + Cal.CalIO.Utility.GetBitFromPercent(i, false, true);
 			}
 		}
 
