@@ -25,7 +25,7 @@ namespace CalUI
 		public LevelsSaveStuct _CurrentLevelsSaveOption;
 		private bool _IsDescribedAsPercentage = true;
 		private string _EditLevelsName = "";
-		private string _LevelsAsBitArray;
+		private string _LevelsAsString;
 
 		public event PropertyChangedEventHandler PropertyChanged;
 
@@ -201,13 +201,13 @@ namespace CalUI
 		{
 			get
 			{
-				return _LevelsAsBitArray;
+				return _LevelsAsString;
 			}
 			set
 			{
-				if( _LevelsAsBitArray != value )
+				if( _LevelsAsString != value )
 				{
-					_LevelsAsBitArray = value;
+					_LevelsAsString = value;
 					OnPropertyChanged("LevelsAsString");
 				}
 			}
