@@ -132,8 +132,7 @@ namespace CalUI
 					// unit to the new one before the option changes, so typed values carry over.
 					if (_CurrentViewEditOption.Name != value.Name )
 					{
-						ViewEditStuct oldContent = _CurrentViewEditOption;
-						SwitchContent(oldContent.Type, value.Type);
+						SwitchContent(_CurrentViewEditOption.Type, value.Type);
 						_CurrentViewEditOption = value;
 						OnPropertyChanged("CurrentViewEditOption");
 					}
