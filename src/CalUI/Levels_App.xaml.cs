@@ -44,10 +44,10 @@ namespace CalUI
                             acquiredGlobalMutex = true;
                         }
 
-                        MainEditor w = new MainEditor();
+                        MainEditor editor = new MainEditor();
                         // ShowDialog blocks until the editor closes, so the mutex stays held for
                         // the whole editing session.
-                        w.ShowDialog();
+                        editor.ShowDialog();
                     }
                     finally
                     {
